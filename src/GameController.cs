@@ -38,6 +38,7 @@ public class GameController : MonoBehaviour
         GunSelectByDefault();
         PlayerPrefs.SetInt("CoinsUI", 0);
         SetGamePlaySound();
+        StartCoroutine(GenerateZombies(5));
        }
 
 	void Update()

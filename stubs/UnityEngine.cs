@@ -25,7 +25,6 @@ namespace UnityEngine
 				copy.components.Add(k);
 			}
 			copy.transform.parent = parent;
-			copy.components.ForEach(c => PlayerLoop.Call(c, "Awake"));
 			return copy;
 		}
 		public static void Destroy(Object obj) => PlayerLoop.Objects.Remove((GameObject)obj);

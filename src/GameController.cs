@@ -55,7 +55,7 @@ public class GameController : MonoBehaviour
 	/// <summary>
 	/// Points must not be empty: Random.Range(0, 0) returns 0 and Points[0] would then throw.
 	/// </summary>
-	public void Spanwer()
+	public void Spawner()
 	{
 		int RandomInt = Random.Range(0, size);
 		// Random.Range with ints excludes the upper bound, so any index 0..size-1 can be chosen.
@@ -79,7 +79,7 @@ public class GameController : MonoBehaviour
 	IEnumerator GenerateZombies(float waitTime)
 	{
 		yield return new WaitForSeconds(waitTime);
-		Spanwer();
+		Spawner();
 		StartCoroutine(GenerateZombies(5));
 	}
 

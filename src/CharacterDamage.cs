@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class CharacterDamage : MonoBehaviour {
 	// Kills, coins and pickups of the running game; GameController shows and clears them.
-	public static int count1;
+	public static int Kills;
 	public static int Coins;
 	public static int PickUpCount;
 
@@ -18,7 +18,7 @@ public class CharacterDamage : MonoBehaviour {
 		hitPoints -= damage;
 		if (hitPoints <= 0)
 		{
-			count1++;
+			Kills++;
 			Coins += coinValue;
 			Instantiate(deadBody, transform.parent);
 			Destroy(gameObject);

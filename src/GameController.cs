@@ -44,7 +44,7 @@ public class GameController : MonoBehaviour
 	void Update()
 	{   
 		Coins.text =(CharacterDamage.Coins.ToString());
-		KillCount.text = CharacterDamage.count1.ToString();
+		KillCount.text = CharacterDamage.Kills.ToString();
 	}
 
     public void onCPBannerClick() {
@@ -133,7 +133,7 @@ public class GameController : MonoBehaviour
         // These counters are static and survive LoadScene, so they must be cleared before leaving
         // the scene.
         CharacterDamage.PickUpCount = 0;
-        CharacterDamage.count1 = 0;
+        CharacterDamage.Kills = 0;
         CharacterDamage.Coins = 0;
         SceneManager.LoadScene("MainMenu");
     }
@@ -143,7 +143,7 @@ public class GameController : MonoBehaviour
         SoundManager.Instance.ButtonSound();
         AdsManager.Instance.showInterstatial();
         CharacterDamage.PickUpCount = 0;
-        CharacterDamage.count1 = 0;
+        CharacterDamage.Kills = 0;
         CharacterDamage.Coins = 0;
         SceneManager.LoadScene("GamePlay");
     }
@@ -155,7 +155,7 @@ public class GameController : MonoBehaviour
         SoundManager.Instance.ButtonSound();
         
         CharacterDamage.PickUpCount = 0;
-        CharacterDamage.count1 = 0;
+        CharacterDamage.Kills = 0;
         CharacterDamage.Coins = 0;
         SceneManager.LoadScene("GamePlay");
     }

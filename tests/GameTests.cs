@@ -186,11 +186,11 @@ public class GameTests
 	public void LeavingClearsTotalsAndLoadsTheScene(string button, string scene, bool ad)
 	{
 		var game = Load<GameController>("GamePlay");
-		CharacterDamage.count1 = CharacterDamage.Coins = CharacterDamage.PickUpCount = 5;
+		CharacterDamage.Kills = CharacterDamage.Coins = CharacterDamage.PickUpCount = 5;
 		typeof(GameController).GetMethod(button).Invoke(game, null);
 		Assert.Equal(scene, SceneManager.activeScene);
 		Assert.Equal(ad, output.ToString().Contains("Ad: interstitial"));
-		Assert.Equal(0, CharacterDamage.count1 + CharacterDamage.Coins + CharacterDamage.PickUpCount);
+		Assert.Equal(0, CharacterDamage.Kills + CharacterDamage.Coins + CharacterDamage.PickUpCount);
 	}
 
 	[Fact]

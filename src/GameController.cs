@@ -11,7 +11,7 @@ public class GameController : MonoBehaviour
     public GameObject PauseDlg;
 	public GameObject Zombies;
 	public static int temp;
-	bool For_Bar=false;
+	bool isBarOpen=false;
 	public Text KillCount;
 	public Text Coins;
 
@@ -86,15 +86,15 @@ public class GameController : MonoBehaviour
 //---> Aditional Menu Func <----
 	public void OpenCloseBar()
 	{
-		if(!For_Bar)
+		if(!isBarOpen)
 		{
-			For_Bar=true;
+			isBarOpen=true;
 			DlgOpenImage.enabled = false;
 			DlgCloseImage.SetActive (true);
 		}
 		else
 		{
-			For_Bar=false;
+			isBarOpen=false;
 			DlgOpenImage.enabled = true;
 			DlgCloseImage.SetActive (false);
 			// Only closing the bar sets timeScale back to 1, undoing any pause made while it was
@@ -102,7 +102,7 @@ public class GameController : MonoBehaviour
 			Time.timeScale=1f;
 		}
         SoundManager.Instance.ButtonSound();
-        anim.SetBool ("Isopen", For_Bar);
+        anim.SetBool ("Isopen", isBarOpen);
 	}
 	public void select_weapon_bar(int id)
 	{

@@ -16,7 +16,7 @@ public class MainMenuController : MonoBehaviour{
 		SetGamePlaySound();
         // The counter defaults to 1. The first launch shows nothing and saves 2, the second shows
         // the dialog and saves 3, so the dialog appears on every even launch.
-        CheckRateUsDiloge(PlayerPrefs.GetInt("RateValue", 1));
+        CheckRateUsDialog(PlayerPrefs.GetInt("RateValue", 1));
         // The cross promotion opens on every visit to the main menu until it is cancelled.
         crossPromotion.SetActive(true);
 	}
@@ -159,7 +159,7 @@ public class MainMenuController : MonoBehaviour{
         Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.promo.formulagame");
     }
 
-    public void CheckRateUsDiloge(int Value)
+    public void CheckRateUsDialog(int Value)
     {
         if (Value % 2 == 0)
         {

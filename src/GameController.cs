@@ -28,7 +28,7 @@ public class GameController : MonoBehaviour
 	{
         // Kill and coin totals live in static CharacterDamage fields, which outlive scene loads;
         // Update copies them to the labels every frame.
-        Coins.text = ("0");
+        Coins.text = "0";
         size = Points.Length;
 		agent = Zombies.GetComponent<NavMeshAgent>();
 		
@@ -43,7 +43,7 @@ public class GameController : MonoBehaviour
 
 	void Update()
 	{   
-		Coins.text =(CharacterDamage.Coins.ToString());
+		Coins.text =CharacterDamage.Coins.ToString();
 		KillCount.text = CharacterDamage.Kills.ToString();
 	}
 
@@ -57,10 +57,9 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public void Spawner()
 	{
-		int RandomInt = Random.Range(0, size);
 		// Random.Range with ints excludes the upper bound, so any index 0..size-1 can be chosen.
 		// The zombie is parented under the chosen point.
-		Instantiate(Zombies, Points[RandomInt]);
+		Instantiate(Zombies, Points[Random.Range(0, size)]);
         count++;
         // agent is read from the Zombies object that gets instantiated, so each raise carries into
         // later copies. On every tenth spawn count is 10, so the speed grows by 10; twenty spawns
@@ -109,7 +108,7 @@ public class GameController : MonoBehaviour
         SoundManager.Instance.ButtonSound();
         // The stored value is id minus 2, and GunSelectByDefault adds 2 back. A missing key reads
         // 0, which gives weapon id 2.
-        PlayerPrefs.SetInt("VehicleNumber", (id - 2));
+        PlayerPrefs.SetInt("VehicleNumber", id - 2);
 		StartCoroutine (obj.SelectWeapon(id, false, false));
 	}
     public void OnResume()

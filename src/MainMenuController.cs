@@ -165,7 +165,6 @@ public class MainMenuController : MonoBehaviour{
         {
             rateUs_dialog.SetActive(true);
         }
-        // Value += 1 stores the incremented value, not the one that was tested.
-        PlayerPrefs.SetInt("RateValue", Value += 1);
+        PlayerPrefs.SetInt("RateValue", Value + 1);
     }
 }
